@@ -8,6 +8,7 @@ namespace Calvirix.Hipaa.App.ExportUtil
     public class Cells
     {
         private List<String> _cells = new List<String>();
+        private static readonly char[] _needQuotes = { ',', '"', '\r', '\n' };
 
         /// <summary>
         /// A null value is an empty cell.
@@ -33,7 +34,7 @@ namespace Calvirix.Hipaa.App.ExportUtil
         }
         private static String quote(String cell)
         {
-            if (cell.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0) return cell;
+            if (cell.IndexOfAny(_needQuotes) < 0) return cell;
             return "\"" + cell.Replace("\"", "\"\"") + "\"";
         }
     }
