@@ -9,12 +9,12 @@ namespace Calvirix.Hipaa.Tests
     public class C834ExportTests
     {
         /// <summary>
-        /// Runs the members through a fresh export and reads its CSV back into rows of cells.
+        /// Runs the member through a fresh export and reads its CSV back into rows of cells.
         /// </summary>
-        static List<List<String>> export(params Member[] members)
+        static List<List<String>> export(Member m)
         {
             C834Export export = new C834Export(false, new C834ExportOptions());
-            foreach (Member m in members) export.Enrollment(m);
+            export.Enrollment(m);
             List<List<String>> rows = new List<List<String>>();
             String[] lines = export.CSV.Split(Environment.NewLine);
             Assert.Equal("", lines[lines.Length - 1]);
