@@ -101,9 +101,9 @@ namespace Calvirix.Hipaa.Enroll2Excel
             List<Cells> disabilityColumns = getDisabilitiesColumns(mem);
             List<Cells> healthcoverageColumns = getHealthCoverageColumns(mem);
             // One row is written per index up to the longer of the disability and coverage lists,
-            // and the shorter side is padded with blanks. If a member has neither disabilities nor
-            // coverages, the count is zero and no row is written for that member.
-            for (int idx = Math.Max(healthcoverageColumns.Count, disabilityColumns.Count), i = 0; i < idx; i++)
+            // and the shorter side is padded with blanks. A member with neither disabilities nor
+            // coverages still gets one row, so its own values are not dropped.
+            for (int idx = Math.Max(1, Math.Max(healthcoverageColumns.Count, disabilityColumns.Count)), i = 0; i < idx; i++)
             {
                 Cells record = new Cells();
                 // A fresh record is built for each row so the shared member cells are copied in

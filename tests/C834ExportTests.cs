@@ -85,9 +85,14 @@ namespace Calvirix.Hipaa.Tests
         }
 
         [Fact]
-        public void MemberWithoutDisabilitiesOrCoveragesAddsNoRow()
+        public void MemberWithoutDisabilitiesOrCoveragesStillGivesOneRow()
         {
-            Assert.Single(export(member("Smith")));
+            Member m = member("Smith");
+            m.MaintenanceTypeCode = "001";
+            List<List<String>> rows = export(m);
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(new[] { "Smith", "001" }, new[] { rows[1][0], rows[1][9] });
+            Assert.All(rows[1].GetRange(18, 25), c => Assert.Equal("", c));
         }
 
         [Fact]
