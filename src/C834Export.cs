@@ -72,7 +72,7 @@ namespace Calvirix.Hipaa.Enroll2Excel
         /// Appends one or more rows for a member. Every row repeats the 18 member cells at the
         /// front.
         /// </summary>
-        public void Enrollment(Calvirix.Hipaa.Data.H834.Member mem)
+        public void Enrollment(Member mem)
         {
             Cells cs = new Cells();
             cs.Add(mem.Person.Name.Last);
@@ -121,7 +121,7 @@ namespace Calvirix.Hipaa.Enroll2Excel
         /// Each coverage can expand to several rows, one for each provider/COB pair. The returned
         /// list is flattened over all of the member's coverages in order.
         /// </summary>
-        private List<Cells> getHealthCoverageColumns(Calvirix.Hipaa.Data.H834.Member mem)
+        private List<Cells> getHealthCoverageColumns(Member mem)
         {
             List<Cells> result = new List<Cells>();
             foreach (HealthCoverage hc in mem.HealthCoverages)
@@ -243,7 +243,7 @@ namespace Calvirix.Hipaa.Enroll2Excel
                 }
                 return result;
             }
-            private List<Cells> getDisabilitiesColumns(Calvirix.Hipaa.Data.H834.Member mem)
+            private List<Cells> getDisabilitiesColumns(Member mem)
             {
                 List<Cells> result = new List<Cells>();
                 foreach (Disability d in mem.Disabilities)
