@@ -103,7 +103,7 @@ namespace Calvirix.Hipaa.Enroll2Excel
             // One row is written per index up to the longer of the disability and coverage lists,
             // and the shorter side is padded with blanks. A member with neither disabilities nor
             // coverages still gets one row, so its own values are not dropped.
-            for (int idx = Math.Max(1, Math.Max(healthcoverageColumns.Count, disabilityColumns.Count)), i = 0; i < idx; i++)
+            for (int rowCount = Math.Max(1, Math.Max(healthcoverageColumns.Count, disabilityColumns.Count)), i = 0; i < rowCount; i++)
             {
                 Cells record = new Cells();
                 // A fresh record is built for each row so the shared member cells are copied in
@@ -202,9 +202,9 @@ namespace Calvirix.Hipaa.Enroll2Excel
             private List<Cells> getHcCOBs(HealthCoverage hc)
             {
                 List<Cells> result = new List<Cells>();
-                foreach (COB p in hc.COBs)
+                foreach (COB c in hc.COBs)
                 {
-                    result.Add(cobRow(p));
+                    result.Add(cobRow(c));
                 }
                 return result;
             }
